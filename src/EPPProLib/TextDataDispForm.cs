@@ -9,7 +9,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Xml.Linq;
 
-using NWC = NameWorkClass;
+using NWC = EPPProLib.NameWorkClass;
 
 namespace EPPProLib
 {
