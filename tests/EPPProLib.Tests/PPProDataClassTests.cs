@@ -1,0 +1,40 @@
+using System.Linq;
+using System.Xml.Linq;
+using Xunit;
+
+namespace EPPProLib.Tests
+{
+    public class PPProDataClassTests
+    {
+        [Fact]
+        public void ReadDataFromXML_FillsTheListsLongestFirstAndLeavesFlaggedOffEntriesOut()
+        {
+            using (new SettingsFolder())
+            {
+                var shipped = new PPProDataClass();
+                Assert.Equal(new[] { "()" }, shipped.indifferentPair);
+                Assert.Equal(new[] { "," }, shipped.indifferentTailString);
+                Assert.Equal(new[] { "and" }, shipped.conjunctionForMark);
+                Assert.Equal(new[] { "the", "a", "an", "and", "of" }, shipped.StopWordArrayList.Select(w => string.Join(" ", w)));
+                Assert.Equal(new[] { "." }, shipped.wordTailStopString);
+                Assert.Equal(new[] { "()" }, shipped.wordCommentPair);
+                Assert.Null(shipped.forcedPickUpWordArrayList);
+
+                XDocument doc = XDocument.Load(PPProDataClass.fileAllPath);
+                XElement names = doc.Root.Element("nameSetTreeView");
+                names.Element("ストップワード配列").Elements("Item").Single(i => (string)i.Element("Text") == "of").SetAttributeValue("uidOfImage", "flagOff02");
+                names.Element("ワード末尾ストップ文字列").Add(new XElement("Item", new XAttribute("uidOfImage", "flagOn02"), new XElement("Text", "etc.")));
+                names.Element("強制抽出ワード配列").Add(new XElement("Item", new XAttribute("uidOfImage", "flagOn02"), new XElement("Text", "end")));
+                names.Element("強制抽出ワード配列").Add(new XElement("Item", new XAttribute("uidOfImage", "flagOn02"), new XElement("Text", "front end")));
+                doc.Root.Element("markSetTreeView").Element("符号接続詞文字列").SetAttributeValue("uidOfImage", "flagOff01");
+                doc.Save(PPProDataClass.fileAllPath);
+
+                var edited = new PPProDataClass();
+                Assert.Empty(edited.conjunctionForMark);
+                Assert.Equal(new[] { "the", "a", "an", "and" }, edited.StopWordArrayList.Select(w => string.Join(" ", w)));
+                Assert.Equal(new[] { "etc.", "." }, edited.wordTailStopString);
+                Assert.Equal(new[] { new[] { "front", "end" }, new[] { "end" } }, edited.forcedPickUpWordArrayList);
+            }
+        }
+    }
+}
