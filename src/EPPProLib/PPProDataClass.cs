@@ -499,8 +499,11 @@ namespace EPPProLib
     {
       if (org == null)
         org = new List<string>();
-      // Union drops duplicates and keeps first-seen order.
-      org = org.Union(addList).ToList();
+      // Union drops duplicates and keeps first-seen order. The list is refilled in place, so the
+      // MarkWorkClass and NameWorkClass that hold it by reference see the new entries.
+      List<string> merged = org.Union(addList).ToList();
+      org.Clear();
+      org.AddRange(merged);
 
       // Sorts longest first, so a longer entry is tested before a shorter one it ends with.
       if (sortFlag)
@@ -516,7 +519,9 @@ namespace EPPProLib
 
       // String arrays are compared by reference here, so two arrays with the same words both stay
       // in the list.
-      org = org.Union(addList).ToList();
+      List<string[]> merged = org.Union(addList).ToList();
+      org.Clear();
+      org.AddRange(merged);
 
       if (sortFlag)
         org.Sort((a, b) => { return b.Length - a.Length; });

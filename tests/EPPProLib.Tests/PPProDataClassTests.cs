@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using Xunit;
@@ -34,6 +35,32 @@ namespace EPPProLib.Tests
                 Assert.Equal(new[] { "the", "a", "an", "and" }, edited.StopWordArrayList.Select(w => string.Join(" ", w)));
                 Assert.Equal(new[] { "etc.", "." }, edited.wordTailStopString);
                 Assert.Equal(new[] { new[] { "front", "end" }, new[] { "end" } }, edited.forcedPickUpWordArrayList);
+            }
+        }
+
+        /// <summary>
+        /// The settings editor clears the lists and sets each entry again, as setDataFromTreeView
+        /// does; the MarkWorkClass and NameWorkClass made from the lists hold them by reference.
+        /// </summary>
+        [Fact]
+        public void EditedSettings_ReachTheListsAMarkWorkClassHolds()
+        {
+            using (new SettingsFolder())
+            {
+                var data = new PPProDataClass();
+                var mark = new MarkWorkClass(data.indifferentPair, data.indifferentTailString, data.conjunctionForMark);
+                List<string[]> stopWords = data.StopWordArrayList;
+
+                data.propertyAllClear();
+                data.indifferentPair = new List<string> { "[]" };
+                data.indifferentTailString = new List<string> { ";" };
+                data.StopWordArrayList = new List<string[]> { new[] { "with" } };
+
+                string front, rear;
+                int frontLen, rearLen;
+                mark.bothSideMarkPickUp("the lever [1", "2];", out front, out frontLen, out rear, out rearLen);
+                Assert.Equal("12", mark.originalMark);
+                Assert.Equal(new[] { "with" }, stopWords.Single());
             }
         }
     }
