@@ -28,6 +28,11 @@ namespace EPPProLib.Tests
                 Assert.True(mark.NumeralState);
                 Assert.Contains("(12)", mark.indifferenceMarks);
 
+                mark.bothSideMarkPickUp("the arms (3)-(4", "),", out front, out frontLen, out rear, out rearLen);
+                Assert.Equal("3-4", mark.originalMark);
+                Assert.True(mark.NumeralState);
+                Assert.Contains("(3)-(4)", mark.indifferenceMarks);
+
                 Assert.Equal(3, mark.bothSideMarkPickUp("A1", "b", out front, out frontLen, out rear, out rearLen));
                 Assert.Equal("A1b", mark.wholeOfMark);
                 Assert.Equal("A1b", mark.originalMark);

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Threading.Tasks;
+using System.Xml.Linq;
 using Xunit;
 
 namespace EPPProLib.Tests
@@ -66,6 +67,12 @@ namespace EPPProLib.Tests
                 Assert.True(work.threadEndFlag);
                 Assert.Empty(work.PartsNameLinkedList);
                 Assert.Equal(NameWorkClass.KeyModeType.Nothing, work.KeyMode);
+
+                XDocument doc = XDocument.Load(PPProDataClass.fileAllPath);
+                doc.Root.Element("nameSetTreeView").Element("強制抽出ワード配列").Add(new XElement("Item", new XAttribute("uidOfImage", "flagOn02"), new XElement("Text", "a shaft")));
+                doc.Save(PPProDataClass.fileAllPath);
+                work = await SearchAsync("The bearing of a shaft 12, turns.");
+                Assert.Equal(new[] { "a", "shaft" }, work.PartsNameLinkedList.Single().NameStr);
             }
         }
     }
