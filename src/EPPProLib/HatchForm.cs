@@ -27,6 +27,7 @@ namespace EPPProLib {
 		[ComVisible( true )]
 		public Mutex phfObjMutex;
 		string mutex_IDName = "EPHF";
+		bool ownsMutex;
 
 		Point mousePoint;
 		Point HatchFormPoint;
@@ -46,13 +47,12 @@ namespace EPPProLib {
 
 		}
 		/// <summary>
-		/// Creates the named mutex already owned by this thread. The result flag is ignored, so a
-		/// mutex that already exists is still opened. The method then pumps messages for pCount ×
-		/// pmSecTimeOut ms, for example 10 × 20 = 200 ms.
+		/// Creates the named mutex owned by this thread. A mutex that already exists is only
+		/// opened, without ownership, and ownsMutex records which. The method then pumps messages
+		/// for pCount × pmSecTimeOut ms, for example 10 × 20 = 200 ms.
 		/// </summary>
 		void standByMutex(int pmSecTimeOut, int pCount) {
-			bool ret;
-			phfObjMutex = new Mutex( true, this.mutex_IDName, out ret );
+			phfObjMutex = new Mutex( true, this.mutex_IDName, out ownsMutex );
 			waitTime( pmSecTimeOut, pCount );
 		}
 		/// <summary>
@@ -66,12 +66,12 @@ namespace EPPProLib {
 			}
 		}
 		/// <summary>
-		/// Releases and closes the mutex taken by standByMutex, then polls at the given interval.
-		/// standByMutex must have run first, on the same thread, or ReleaseMutex throws.
+		/// Releases the mutex if standByMutex took ownership of it, closes it, then polls at the
+		/// given interval. standByMutex must have run first, on the same thread.
 		/// </summary>
 		[ComVisible( true )]
 		public void mutexTimerStart(int pmSecInterval) {
-			phfObjMutex.ReleaseMutex();
+			if ( ownsMutex ) phfObjMutex.ReleaseMutex();
 			phfObjMutex.Close();
 
 			mutexTimer = new System.Windows.Forms.Timer();
@@ -164,6 +164,7 @@ namespace EPPProLib {
 					};
 
 			psF.ShowDialog();
+			psF.Dispose();
 		}
 
 		private void changeMoveEventSet() {
@@ -328,6 +329,7 @@ namespace EPPProLib {
 		/// swallowed.
 		/// </summary>
 		private void HatchForm_FormClosed( object sender, FormClosedEventArgs e ) {
+			mutexTimer.Dispose();
 			try {
 				this.phfObjMutex.ReleaseMutex();
 				this.phfObjMutex.Close();
