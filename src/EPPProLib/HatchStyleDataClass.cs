@@ -382,8 +382,8 @@ namespace EPPProLib
             )
         {
             // The height is not a parameter of this overload, so the stored text is read back and
-            // written unchanged. If the file is missing, this is an empty string and an empty
-            // HatchHeight element is written.
+            // written unchanged. If the file or the element is missing, this is an empty string and
+            // no HatchHeight element is written, so the reader keeps its default height.
             string HatchHeight = getHeightValueFromXMLStyleData();
 
             // Every tag name comes from HatchStyleEnum.ToString(), so renaming an enum member
@@ -391,7 +391,7 @@ namespace EPPProLib
             // CurrentSettingBaseDataXmlFileName is always written from PPProDataClass.xmlFileName,
             // never from the value read back.
             XElement elments = new XElement(HatchStyleEnum.HatchStyle.ToString(),
-                                    new XElement(HatchStyleEnum.HatchHeight.ToString(), HatchHeight),
+                                    HatchHeight == "" ? null : new XElement(HatchStyleEnum.HatchHeight.ToString(), HatchHeight),
                                     new XElement(HatchStyleEnum.HatchPointX.ToString(), HatchPoint.X.ToString()),
                                     new XElement(HatchStyleEnum.HatchPointY.ToString(), HatchPoint.Y.ToString()),
                                     new XElement(HatchStyleEnum.InternalFileCheck.ToString(), internalFileCheck.ToString()),

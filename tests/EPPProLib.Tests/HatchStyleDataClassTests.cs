@@ -29,6 +29,10 @@ namespace EPPProLib.Tests
 
                 Assert.Equal(before, File.ReadAllText(HatchStyleDataClass.fileAllPath + ".Bak"));
                 Assert.Equal((250, new Point(310, 45), false, true, false, true, true, "EPPProSettingBaseData.xml"), ReadAll());
+
+                File.Delete(HatchStyleDataClass.fileAllPath);
+                HatchStyleDataClass.HatchStyleDataToXML(new Point(5, 6), true, false, true, false, false);
+                Assert.Equal((20, new Point(5, 6), true, false, true, false, false, "EPPProSettingBaseData.xml"), ReadAll());
             }
         }
     }
