@@ -314,6 +314,11 @@ namespace EPPProLib
         [ComVisible(true)]
         private void changeTreeViewFromOneLine()
         {
+            // With no row there is nothing to change, and OK only closes the form.
+            if (inpListCtrl.inputListBox.Items.Count < 1)
+            {
+                return;
+            }
             var txb19 = getTextBoxFromStackPanel(inpListCtrl.inputListBox.Items[0] as StackPanel);
             string getStr = txb19.Text;
             var cbk19 = getCheckBoxFromStackPanel(inpListCtrl.inputListBox.Items[0] as StackPanel);
@@ -435,9 +440,10 @@ namespace EPPProLib
                 maxHeight = inpListCtrl.inputListBox.Items.Count * 23;
 
             }
-            // Assumes a ListBox template whose root Border wraps a ScrollViewer. With another
-            // template the casts give null and the scrollbar setting is left alone.
-            var border = (System.Windows.Media.VisualTreeHelper.GetChild(inpListCtrl.inputListBox, 0) as System.Windows.Controls.Border);
+            // Assumes a ListBox template whose root Border wraps a ScrollViewer. Before the template
+            // is applied, or with another template, the border is null and the scrollbar setting
+            // is left alone.
+            var border = System.Windows.Media.VisualTreeHelper.GetChildrenCount(inpListCtrl.inputListBox) < 1 ? null : (System.Windows.Media.VisualTreeHelper.GetChild(inpListCtrl.inputListBox, 0) as System.Windows.Controls.Border);
             if (border != null)
             {
                 var scrollView = border.Child as System.Windows.Controls.ScrollViewer;
