@@ -195,7 +195,7 @@ namespace EPPProLib
             {
                 if ((pairTargetArray != null) && (pairTargetArray.Count > 0))
                 {
-                    var SearchPair = pairTargetArray.FirstOrDefault(c => (c.Length > 1) && (c.Substring(0, 1)).Equals(targetStr.Substring(0, 1)) && (c.Substring(c.Length - 1)).Equals(targetStr.Substring(targetStr.Length - 1)));
+                    var SearchPair = pairTargetArray.FirstOrDefault(c => (c.Length > 0) && (c.Substring(0, 1)).Equals(targetStr.Substring(0, 1)) && (c.Substring(c.Length - 1)).Equals(targetStr.Substring(targetStr.Length - 1)));
                     if (SearchPair != null)
                     {
                         string retStr = targetStr.Substring(1, targetStr.Length - 2);

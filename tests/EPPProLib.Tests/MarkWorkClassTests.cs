@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Xunit;
 
 namespace EPPProLib.Tests
@@ -43,6 +44,11 @@ namespace EPPProLib.Tests
                 Assert.Equal(0, frontLen);
                 Assert.Equal("A1b", mark.wholeOfMark);
                 Assert.Equal(3, mark.wholeLenOfMark);
+
+                data.indifferentPair = new List<string> { "|" };
+                mark.bothSideMarkPickUp("the bar |1", "2|", out front, out frontLen, out rear, out rearLen);
+                Assert.Equal("12", mark.originalMark);
+                Assert.True(mark.NumeralState);
             }
         }
     }
