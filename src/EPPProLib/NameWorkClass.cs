@@ -39,6 +39,10 @@ namespace EPPProLib
 
 		private Boolean initialSetFinished = false;
 		public Boolean threadEndFlag = false;
+		// EndingSet counts the sessions; each search thread keeps the count it started under.
+		private int sessionCount = 0;
+		[ThreadStatic]
+		private static int searchSessionCount;
 		#endregion
 
 		#region コンストラクタ
@@ -535,7 +539,7 @@ out iii
 				{
 					str1 = str1.Substring(1);
 				}
-				if (i == str1.Length - 1)
+				else if (i == str1.Length - 1)
 				{
 					str1 = str1.Substring(0, str1.Length - 1);
 				}
@@ -640,14 +644,18 @@ out iii
 
 		/// <summary>
 		/// Runs listupName on a worker thread. Any exception is swallowed, but threadEndFlag is
-		/// always set, because poppedName only stops waiting once it is true.
+		/// always set while the session is the one the search started in, because poppedName only
+		/// stops waiting once it is true. A session ended by EndingSet meanwhile gets neither
+		/// names nor flags from this search.
 		/// </summary>
 		public async Task getName()
 		{
+			int session = sessionCount;
 			try
 			{
 				await Task.Run(() =>
 				{
+					searchSessionCount = session;
 					listupName();
 					return;
 				});
@@ -657,14 +665,17 @@ out iii
 			}
 			finally
 			{
-				threadEndFlag = true;
-				
-				// SearchEnd is set only when something was found. A waiting poppedName read sees
-				// it as a non-Nothing mode, leaves the key loop and returns null.
-				if (PartsNameLinkedList != null &&
-					PartsNameLinkedList.Count > 0)
+				if (session == sessionCount)
 				{
-					KeyMode = KeyModeType.SearchEnd;
+					threadEndFlag = true;
+
+					// SearchEnd is set only when something was found. A poppedName read waiting
+					// for a key goes on waiting.
+					if (PartsNameLinkedList != null &&
+						PartsNameLinkedList.Count > 0)
+					{
+						KeyMode = KeyModeType.SearchEnd;
+					}
 				}
 			}
 		}
@@ -696,8 +707,9 @@ out iii
 					KeyMode = KeyModeType.Nothing;
 					KeyCheckFlag = true;
 					// Busy loop pumping messages so the PreviewKeyUp handler can run on this same
-					// thread and change KeyMode; if the control loses keyboard focus after the
-					// search has ended, the loop exits as ForcedEnd instead of waiting forever.
+					// thread and change KeyMode; SearchEnd, set when the search ends meanwhile, is
+					// no key. If the control loses keyboard focus after the search has ended, the
+					// loop exits as ForcedEnd instead of waiting forever.
 					while (true)
 					{
 						System.Windows.Forms.Application.DoEvents();
@@ -706,7 +718,7 @@ out iii
 						{
 							KeyMode = KeyModeType.ForcedEnd;
 						}
-						if (KeyMode != KeyModeType.Nothing)
+						if (KeyMode != KeyModeType.Nothing && KeyMode != KeyModeType.SearchEnd)
 						{
 							break;
 						}
@@ -851,6 +863,7 @@ out iii
 			initialSetFinished = false;
 			PartsNameLinkedListNode = null;
 			threadEndFlag = false;
+			sessionCount++;
 			ClearNameList();
 			KeyCheckFlag = false;
 		}
@@ -913,7 +926,8 @@ out iii
 			// it also records where in AllTargetTextDataList the name occurred.
 			set
 			{
-				if (value == null)
+				// A search from an ended session adds nothing to the next one.
+				if (value == null || searchSessionCount != sessionCount)
 				{
 					return;
 				}
@@ -1094,12 +1108,12 @@ out iii
 			{
 				try
 				{
-					// After EndingSet has cleared the live list, the count of the list handed to
-					// the display form is reported instead, so the last session's size stays
-					// visible.
+					// After EndingSet has cleared the live list, and until the next session starts,
+					// the count of the list handed to the display form is reported instead, so the
+					// last session's size stays visible.
 					if (tddForm != null &&
 						tddForm.LastPartsNameLinkedList != null &&
-						tddForm.LastPartsNameLinkedList.Count > PartsNameLinkedList.Count)
+						initialSetFinished == false)
 					{
 						return tddForm.LastPartsNameLinkedList.Count;
 					}
