@@ -127,9 +127,9 @@ namespace EPPProLib
         if (LimiterTailIndex < _tailLimiterIndex)
         {
           // Drops a trailing bracketed comment before the mark, so the name search ends in front
-          // of the opening bracket.
+          // of the opening bracket, but never below the lower limit.
           int un = getPairCharactorWord(wordsArrayForTarget, _tailLimiterIndex);
-          _tailLimiterIndex -= un;
+          _tailLimiterIndex = Math.Max(_tailLimiterIndex - un, LimiterTailIndex);
 
           while (true)
           {
@@ -178,12 +178,12 @@ namespace EPPProLib
             string[] pWordArray = wordsArrayForTarget.Take(_tailLimiterIndex).ToArray();
 
             // The span ends at a stop-word sequence, an empty word, or a word ending in a tail
-            // stop string. The word that stops the scan stays outside the span.
+            // stop string, if any are set. The word that stops the scan stays outside the span.
             if (pWordArray == null || pWordArray.Length == 0
               || ParentNWC.StopWordArrayList.Any(n => TailMatchArrayCheck(pWordArray, n, n.Length))
               || pWordArray.Last() == null
               || pWordArray.Last() == ""
-              || wordTailCheck(pWordArray.Last(), ParentNWC.wordTailStopString.ToArray())
+              || (ParentNWC.wordTailStopString != null && wordTailCheck(pWordArray.Last(), ParentNWC.wordTailStopString.ToArray()))
               )
             {
               break;

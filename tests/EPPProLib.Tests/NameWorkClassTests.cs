@@ -63,12 +63,20 @@ namespace EPPProLib.Tests
                 Assert.Equal(new[] { "Lever" }, work.reverseOutputName_AllPath_TitleFromNameList);
                 Assert.Equal(new[] { "base", "plate" }, work.reverseOutputName_AllPath_TitleFromNameList);
 
+                work = await SearchAsync("A base (near 12 here) 12 turns.");
+                Assert.Equal(new[] { "base (near", "here)" }, work.PartsNameLinkedList.Select(n => string.Join(" ", n.NameStr)));
+
                 work = await SearchAsync("The device has a cover 14.");
                 Assert.True(work.threadEndFlag);
                 Assert.Empty(work.PartsNameLinkedList);
                 Assert.Equal(NameWorkClass.KeyModeType.Nothing, work.KeyMode);
 
                 XDocument doc = XDocument.Load(PPProDataClass.fileAllPath);
+                doc.Root.Element("nameSetTreeView").Element("ワード末尾ストップ文字列").SetAttributeValue("uidOfImage", "flagOff02");
+                doc.Save(PPProDataClass.fileAllPath);
+                work = await SearchAsync(Text);
+                Assert.Equal(new[] { "base plate", "In use. Lever", "Springs" }, work.PartsNameLinkedList.Select(n => string.Join(" ", n.NameStr)));
+
                 doc.Root.Element("nameSetTreeView").Element("強制抽出ワード配列").Add(new XElement("Item", new XAttribute("uidOfImage", "flagOn02"), new XElement("Text", "a shaft")));
                 doc.Save(PPProDataClass.fileAllPath);
                 work = await SearchAsync("The bearing of a shaft 12, turns.");
