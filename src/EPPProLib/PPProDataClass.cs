@@ -139,9 +139,8 @@ namespace EPPProLib
     {
       try
       {
-        // Reads fileAllPath, whatever path is passed in. A missing file leaves every list
-        // unchanged.
-        if (File.Exists(fileAllPath) == false)
+        // A missing file leaves every list unchanged.
+        if (File.Exists(filePath) == false)
         {
           return;
         }
@@ -155,7 +154,7 @@ namespace EPPProLib
           IgnoreWhitespace = true
         };
         XDocument myXmlDoc;
-        using (XmlReader reader = XmlReader.Create(fileAllPath, readerSettings))
+        using (XmlReader reader = XmlReader.Create(filePath, readerSettings))
         {
           myXmlDoc = XDocument.Load(reader);
         }

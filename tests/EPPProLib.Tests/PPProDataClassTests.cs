@@ -10,7 +10,7 @@ namespace EPPProLib.Tests
         [Fact]
         public void ReadDataFromXML_FillsTheListsLongestFirstAndLeavesFlaggedOffEntriesOut()
         {
-            using (new SettingsFolder())
+            using (var folder = new SettingsFolder())
             {
                 var shipped = new PPProDataClass();
                 Assert.Equal(new[] { "()" }, shipped.indifferentPair);
@@ -35,6 +35,13 @@ namespace EPPProLib.Tests
                 Assert.Equal(new[] { "the", "a", "an", "and" }, edited.StopWordArrayList.Select(w => string.Join(" ", w)));
                 Assert.Equal(new[] { "etc.", "." }, edited.wordTailStopString);
                 Assert.Equal(new[] { new[] { "front", "end" }, new[] { "end" } }, edited.forcedPickUpWordArrayList);
+
+                string otherFile = System.IO.Path.Combine(folder.Path, "Other.xml");
+                System.IO.File.Move(PPProDataClass.fileAllPath, otherFile);
+                var other = new PPProDataClass();
+                Assert.Null(other.wordTailStopString);
+                other.readDataFromXML(otherFile);
+                Assert.Equal(new[] { "etc.", "." }, other.wordTailStopString);
             }
         }
 
