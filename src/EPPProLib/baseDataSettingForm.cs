@@ -91,7 +91,9 @@ namespace EPPProLib
 
         private void baseDataSettingForm_Resize(object sender, EventArgs e)
         {
-            this.forFormFit();
+            // A resize before Load, such as auto-scaling, comes before the hosted control exists;
+            // Load fits the form itself.
+            if (this.baseSettingControl != null) this.forFormFit();
         }
 
         private void forFormFit()
