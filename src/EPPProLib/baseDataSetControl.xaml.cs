@@ -90,7 +90,11 @@ namespace EPPProLib {
         /// </summary>
         private void charactorTreeViewItem_MouseRightButtonDown(object sender, MouseButtonEventArgs e)
         {
-            var thisItem = e.Source as TreeViewItem;
+            // The press may land on an item's header panel or flag image; the item is the nearest
+            // TreeViewItem above it.
+            DependencyObject clicked = e.OriginalSource as DependencyObject;
+            while (clicked != null && !(clicked is TreeViewItem)) clicked = VisualTreeHelper.GetParent(clicked);
+            var thisItem = clicked as TreeViewItem;
             if(thisItem.Parent != null && thisItem.Parent is TreeViewItem)
             {
                 this.contexMenuOpenTreeViewItem_Top = thisItem.Parent as TreeViewItem;
