@@ -167,17 +167,18 @@ namespace EPPProLib
                         try
                         {
                             // Word is started by its class id and cast to the Word Application
-                            // interface, so every file other than .txt is opened in Word; any
-                            // failure while starting Word or opening the document is swallowed
-                            // without a message.
+                            // interface, so every file other than .txt is opened in Word; a
+                            // failure while starting Word or opening the document is shown in a
+                            // message.
                             Microsoft.Office.Interop.Word.Application wapp = (Microsoft.Office.Interop.Word.Application)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("000209FF-0000-0000-C000-000000000046")));
                             wapp.Visible = true;
 
                             Microsoft.Office.Interop.Word.Documents documents = wapp.Documents;
                             documents.Open(pathName);
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
+                            System.Windows.Forms.MessageBox.Show(ex.Message, "予期しないエラー");
                         }
                         break;
                 }
@@ -288,10 +289,9 @@ namespace EPPProLib
         // チェックボックスのロードイベント(xamlから)
         private void exFileCheck_Loaded(object sender, RoutedEventArgs e)
         {
-            (this.fileNameList.Items[this.fileNameList.Items.Count - 1] as FileNameItem).OriginalIndex
-                = this.fileNameList.Items.Count - 1;
-            (this.fileNameList.Items[this.fileNameList.Items.Count - 1] as FileNameItem).RealIndex
-                = this.fileNameList.Items.Count - 1;
+            FileNameItem thisItem = (sender as CheckBox).DataContext as FileNameItem;
+            thisItem.OriginalIndex = this.fileNameList.Items.IndexOf(thisItem);
+            thisItem.RealIndex = thisItem.OriginalIndex;
         }
 
         // 各ファイル名アイテムのスタックパネルのロードイベント(xamlから)
@@ -499,11 +499,16 @@ namespace EPPProLib
         {
             int tIndex = 0;
 
-            // Every item container is walked, so this is linear in the list length and needs every
-            // container to be realized.
+            // Every item container is walked, so this is linear in the list length. An item
+            // scrolled out of view has no container and cannot hold the clicked button.
             foreach (object a in this.fileNameList.Items)
             {
                 ListBoxItem fLBI = (ListBoxItem)this.fileNameList.ItemContainerGenerator.ContainerFromItem(a);
+                if (fLBI == null)
+                {
+                    ++tIndex;
+                    continue;
+                }
                 ContentPresenter fCP = this.FindVisualChild<ContentPresenter>(fLBI);
                 Button fB = (Button)fCP.ContentTemplate.FindName(obj.Name, fCP);
 
@@ -532,6 +537,11 @@ namespace EPPProLib
             foreach (object a in this.fileNameList.Items)
             {
                 ListBoxItem fLBI = (ListBoxItem)this.fileNameList.ItemContainerGenerator.ContainerFromItem(a);
+                if (fLBI == null)
+                {
+                    ++tIndex;
+                    continue;
+                }
                 ContentPresenter fCP = this.FindVisualChild<ContentPresenter>(fLBI);
                 TextBlock fTB = (TextBlock)fCP.ContentTemplate.FindName(obj.Name, fCP);
 
