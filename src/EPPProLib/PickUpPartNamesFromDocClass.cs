@@ -100,7 +100,7 @@ namespace EPPProLib
     {
       int _lengt=0;
       // pattern指定どおりを各行配列に代入する．
-      IEnumerable<string>lineString = TextStr.Replace("\n\r", "\r\n").Replace("\r\n", "\n").Split('\n');
+      IEnumerable<string>lineString = TextStr.Replace("\r\n", "\n").Replace("\n\r", "\n").Split('\n');
 
       MessageBox.Show("内部－最初の行：" + lineString.First());
       MessageBox.Show("内部－最後の行：" + lineString.Last());
