@@ -181,6 +181,8 @@ namespace EPPProLib
                 // With reverseFlag set, the new icon takes the opposite state of the clicked one
                 // within the same family. For example, flagOff02 becomes flagOn02.
                 getTreeViewItemImage(ref newImageData, imageData.Uid,true);
+                newImageData.Width = 18;
+                newImageData.Height = 18;
                 newImageData.MouseLeftButtonUp += itemImage_MouseLeftButtonUp;
             // Removing the sender and inserting at index 0 keeps the icon first in the header,
             // ahead of the title text.

@@ -49,6 +49,7 @@ namespace EPPProLib {
 			pphBaseDataSetting = new baseDataSettingForm( this.pppBaseData.setDataFromTreeView );
 			pphBaseDataSetting.TopMost = true;
 			pphBaseDataSetting.ShowDialog();
+			pphBaseDataSetting.Dispose();
 		}
 		private void MenuItem_SettingFile( object sender, RoutedEventArgs e ) {
 			//設定ファイル限定
@@ -77,6 +78,7 @@ namespace EPPProLib {
 			this.pphExternalDataSetting = new ExternalFileListForm( exFileData );
 			pphExternalDataSetting.ShowDialog();
 			pphExternalDataSetting.Activate();
+			pphExternalDataSetting.Dispose();
 		}
 		/// <summary>
 		/// Does nothing unless a host has assigned ParentFormClose.

@@ -81,11 +81,13 @@ namespace EPPProLib
         {
             // Starts a new Notepad on every call. WaitForInputIdle waits until its window exists,
             // so MainWindowHandle and the Edit child can be found.
-            Process p1 = Process.Start(new ProcessStartInfo("notepad.exe"));
-            p1.WaitForInputIdle();
-            if (p1 != null)
+            using (Process p1 = Process.Start(new ProcessStartInfo("notepad.exe")))
             {
-                SendMessage(FindWindowEx(p1.MainWindowHandle, new IntPtr(0), "Edit", null), 0x0C, 0, message);
+                if (p1 != null)
+                {
+                    p1.WaitForInputIdle();
+                    SendMessage(FindWindowEx(p1.MainWindowHandle, new IntPtr(0), "Edit", null), 0x0C, 0, message);
+                }
             }
         }
 
@@ -237,7 +239,7 @@ namespace EPPProLib
                             case "SplitterPosition":
                                 // The splitter width is applied to the grid directly instead of
                                 // being returned.
-                                this.BaseGrid.ColumnDefinitions[0].Width = new GridLength(double.Parse(elem.Value));
+                                this.BaseGrid.ColumnDefinitions[0].Width = new GridLength(double.Parse(elem.Value, System.Globalization.CultureInfo.InvariantCulture));
                                 break;
                         }
                     }
