@@ -499,16 +499,11 @@ namespace EPPProLib
         {
             int tIndex = 0;
 
-            // Every item container is walked, so this is linear in the list length. An item
-            // scrolled out of view has no container and cannot hold the clicked button.
+            // Every item container is walked, so this is linear in the list length and needs every
+            // container to be realized; the list therefore does not virtualize.
             foreach (object a in this.fileNameList.Items)
             {
                 ListBoxItem fLBI = (ListBoxItem)this.fileNameList.ItemContainerGenerator.ContainerFromItem(a);
-                if (fLBI == null)
-                {
-                    ++tIndex;
-                    continue;
-                }
                 ContentPresenter fCP = this.FindVisualChild<ContentPresenter>(fLBI);
                 Button fB = (Button)fCP.ContentTemplate.FindName(obj.Name, fCP);
 
@@ -537,11 +532,6 @@ namespace EPPProLib
             foreach (object a in this.fileNameList.Items)
             {
                 ListBoxItem fLBI = (ListBoxItem)this.fileNameList.ItemContainerGenerator.ContainerFromItem(a);
-                if (fLBI == null)
-                {
-                    ++tIndex;
-                    continue;
-                }
                 ContentPresenter fCP = this.FindVisualChild<ContentPresenter>(fLBI);
                 TextBlock fTB = (TextBlock)fCP.ContentTemplate.FindName(obj.Name, fCP);
 
