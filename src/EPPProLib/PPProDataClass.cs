@@ -210,13 +210,11 @@ namespace EPPProLib
     {
       // A category or item whose image uid contains "flagOff" is skipped. Elements without that
       // attribute throw, and the error is shown as a message by readDataFromXML.
-      if (((string)xe.Attribute("uidOfImage")).Contains("flagOff")) { return; } //ISSUE[ID:507]
-
-      List<string> plStr = new List<string>();
+      if (((string)xe.Attribute("uidOfImage")).Contains("flagOff")) { return; }
 
       foreach (XElement xe2 in xe.Elements())
       {
-        if (((string)xe2.Attribute("uidOfImage")).Contains("flagOff")) { continue; } //ISSUE[ID:507]
+        if (((string)xe2.Attribute("uidOfImage")).Contains("flagOff")) { continue; }
 
         // The element name decides which list the item goes into.
         string markStrType = xe.Name.LocalName;
@@ -232,18 +230,14 @@ namespace EPPProLib
             conjunctionForMark = new List<string>() { xe2.Element("Text").Value };
             break;
           case @"ストップワード配列":
-            List<string[]> _work = new List<string[]>();
             // A stop-word or forced-pickup entry is split on single spaces into a word sequence.
-            _work.Add(xe2.Element("Text").Value.Trim().Split(' '));
-            StopWordArrayList = _work; //替文字は重複記載不要
+            StopWordArrayList = new List<string[]>() { xe2.Element("Text").Value.Trim().Split(' ') }; //替文字は重複記載不要
             break;
           case @"ワード末尾ストップ文字列":
             wordTailStopString = new List<string>() { xe2.Element("Text").Value };
             break;
           case @"強制抽出ワード配列":
-            List<string[]> _work2 = new List<string[]>();
-            _work2.Add(xe2.Element("Text").Value.Trim().Split(' '));
-            forcedPickUpWordArrayList = _work2; //替文字は重複記載不要
+            forcedPickUpWordArrayList = new List<string[]>() { xe2.Element("Text").Value.Trim().Split(' ') }; //替文字は重複記載不要
             break;
           case @"前方挿入文字列":
             frontAddString = new List<string>() { xe2.Element("Text").Value };
@@ -279,7 +273,7 @@ namespace EPPProLib
       foreach (myTreeviewItem rootNode in
         trv.Items.Cast<myTreeviewItem>().ToList())
       {
-        if (rootNode.uidOfImage.Contains("flagOff")) { continue; } //ISSUE[ID:507]
+        if (rootNode.uidOfImage.Contains("flagOff")) { continue; }
 
         string markStrType = rootNode.textOfTextBlock;
         switch (markStrType)
@@ -287,67 +281,63 @@ namespace EPPProLib
           case @"符号中立文字ペア":
             foreach (myTreeviewItem t in rootNode.Items)
             {
-              if (t.uidOfImage.Contains("flagOff")) { continue; } //ISSUE[ID:507]
+              if (t.uidOfImage.Contains("flagOff")) { continue; }
               indifferentPair = new List<string>() { t.textOfTextBlock };
             }
             break;
           case @"符号末尾中立文字列":
             foreach (myTreeviewItem t in rootNode.Items)
             {
-              if (t.uidOfImage.Contains("flagOff")) { continue; } //ISSUE[ID:507]
+              if (t.uidOfImage.Contains("flagOff")) { continue; }
               indifferentTailString = new List<string>() { t.textOfTextBlock };
             }
             break;
           case @"符号接続詞文字列":
             foreach (myTreeviewItem t in rootNode.Items)
             {
-              if (t.uidOfImage.Contains("flagOff")) { continue; } //ISSUE[ID:507]
+              if (t.uidOfImage.Contains("flagOff")) { continue; }
               conjunctionForMark = new List<string>() { t.textOfTextBlock };
             }
             break;
           case @"ストップワード配列":
             foreach (myTreeviewItem t in rootNode.Items)
             {
-              if (t.uidOfImage.Contains("flagOff")) { continue; } //ISSUE[ID:507]
-              List<string[]> _work = new List<string[]>();
-              _work.Add(t.textOfTextBlock.Trim().Split(' '));
-              StopWordArrayList = _work; //替文字は重複記載不要
+              if (t.uidOfImage.Contains("flagOff")) { continue; }
+              StopWordArrayList = new List<string[]>() { t.textOfTextBlock.Trim().Split(' ') }; //替文字は重複記載不要
             }
             break;
           case @"ワード末尾ストップ文字列":
             foreach (myTreeviewItem t in rootNode.Items)
             {
-              if (t.uidOfImage.Contains("flagOff")) { continue; } //ISSUE[ID:507]
+              if (t.uidOfImage.Contains("flagOff")) { continue; }
               wordTailStopString = new List<string>() { t.textOfTextBlock };
             }
             break;
           case @"強制抽出ワード配列":
             foreach (myTreeviewItem t in rootNode.Items)
             {
-              if (t.uidOfImage.Contains("flagOff")) { continue; } //ISSUE[ID:507]
-              List<string[]> _work = new List<string[]>();
-              _work.Add(t.textOfTextBlock.Trim().Split(' '));
-              forcedPickUpWordArrayList = _work; //替文字は重複記載不要
+              if (t.uidOfImage.Contains("flagOff")) { continue; }
+              forcedPickUpWordArrayList = new List<string[]>() { t.textOfTextBlock.Trim().Split(' ') }; //替文字は重複記載不要
             }
             break;
           case @"前方挿入文字列":
             foreach (myTreeviewItem t in rootNode.Items)
             {
-              if (t.uidOfImage.Contains("flagOff")) { continue; } //ISSUE[ID:507]
+              if (t.uidOfImage.Contains("flagOff")) { continue; }
               frontAddString = new List<string>() { t.textOfTextBlock };
             }
             break;
           case @"後方挿入文字列":
             foreach (myTreeviewItem t in rootNode.Items)
             {
-              if (t.uidOfImage.Contains("flagOff")) { continue; } //ISSUE[ID:507]
+              if (t.uidOfImage.Contains("flagOff")) { continue; }
               rearAddString = new List<string>() { t.textOfTextBlock };
             }
             break;
           case @"ワード注釈用文字ペア":
             foreach (myTreeviewItem t in rootNode.Items)
             {
-              if (t.uidOfImage.Contains("flagOff")) { continue; } //ISSUE[ID:507]
+              if (t.uidOfImage.Contains("flagOff")) { continue; }
               wordCommentPair = new List<string>() { t.textOfTextBlock };
             }
             break;
