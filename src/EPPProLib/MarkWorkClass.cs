@@ -63,16 +63,12 @@ namespace EPPProLib
             if ((frontText != null) && (frontText != ""))
             {
                 //最初に先頭データを使う
-                string retStr;
-                frontLength = findMarkStr(frontText, out retStr, true);
-                frontMarkPart = retStr;
+                frontLength = findMarkStr(frontText, out frontMarkPart, true);
             }
 
             if ((rearText != null) && (rearText != ""))
             {
-                string retStr;
-                rearLength = findMarkStr(rearText, out retStr);
-                rearMarkPart = retStr;
+                rearLength = findMarkStr(rearText, out rearMarkPart);
             }
             _wholeOfMark = frontMarkPart + rearMarkPart;
             _wholeOfMark = _wholeOfMark.Trim();
@@ -122,7 +118,7 @@ namespace EPPProLib
             }
             gottenMark = removeTailString(gottenMark, IndifferentTailString);
             gottenMark = removePairString(gottenMark, IndifferentPair);
-            indefMarks = makeIndefferentStringArray(gottenMark, IndifferentPair);
+            indefMarks = makeIndifferentStringArray(gottenMark, IndifferentPair);
             return gottenMark;
         }
 
@@ -131,7 +127,7 @@ namespace EPPProLib
         /// "(12)", "12)", "12x", "(12)x", "12)x", "(12". Tails are added to every form except the
         /// open-only ones. orgStr itself is excluded, and Except drops duplicates.
         /// </summary>
-        private string[] makeIndefferentStringArray(string orgStr, List<string> pairStrArray)
+        private string[] makeIndifferentStringArray(string orgStr, List<string> pairStrArray)
         {
             if (orgStr == null || orgStr == "")
             {
@@ -147,42 +143,42 @@ namespace EPPProLib
             // close-only forms.
             bool numeralCheck = System.Text.RegularExpressions.Regex.IsMatch(orgStr, @"^\d+[a-zA-ZÀ-ת]?$", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 
-            List<string> irdeMarkArray = new List<string> { orgStr };
-            List<string> indeMarkMiniArray = new List<string>();
+            List<string> indifferentMarkList = new List<string> { orgStr };
+            List<string> openOnlyMarkList = new List<string>();
             foreach (var item in pairStrArray)
             {
-                irdeMarkArray.Add(item.Substring(0, 1) + orgStr + item.Substring(item.Length - 1));
+                indifferentMarkList.Add(item.Substring(0, 1) + orgStr + item.Substring(item.Length - 1));
                 if (numeralCheck)
                 {
-                    indeMarkMiniArray.Add(item.Substring(0, 1) + orgStr);
-                    irdeMarkArray.Add(orgStr + item.Substring(item.Length - 1));
+                    openOnlyMarkList.Add(item.Substring(0, 1) + orgStr);
+                    indifferentMarkList.Add(orgStr + item.Substring(item.Length - 1));
                 }
             }
             //中黒
-            int lion = orgStr.IndexOf("-");
+            int hyphenIndex = orgStr.IndexOf("-");
             // The first hyphen must lie strictly inside the string. For example, "3-4" with "()"
             // adds "(3)-(4)".
-            if (orgStr.Length > 2 && lion > 0 && lion < orgStr.Length - 1)
+            if (orgStr.Length > 2 && hyphenIndex > 0 && hyphenIndex < orgStr.Length - 1)
             {
-                var frontStr = orgStr.Substring(0, lion);
-                var rearStr = orgStr.Substring(lion + 1);
+                var frontStr = orgStr.Substring(0, hyphenIndex);
+                var rearStr = orgStr.Substring(hyphenIndex + 1);
                 foreach (var item in pairStrArray)
                 {
-                    irdeMarkArray.Add(item.Substring(0, 1) + frontStr + item.Substring(item.Length - 1) + "-" + item.Substring(0, 1) + rearStr + item.Substring(item.Length - 1));
+                    indifferentMarkList.Add(item.Substring(0, 1) + frontStr + item.Substring(item.Length - 1) + "-" + item.Substring(0, 1) + rearStr + item.Substring(item.Length - 1));
                 }
             }
             if (IndifferentTailString != null && IndifferentTailString.Count > 0)
             {
-                List<string> irdeMarkArrayClone = new List<string>(irdeMarkArray);
+                List<string> indifferentMarkListClone = new List<string>(indifferentMarkList);
                 foreach (var item in IndifferentTailString)
                 {
-                    foreach (var item2 in irdeMarkArrayClone)
+                    foreach (var item2 in indifferentMarkListClone)
                     {
-                        irdeMarkArray.Add(item2 + item);
+                        indifferentMarkList.Add(item2 + item);
                     }
                 }
             }
-            return irdeMarkArray.Concat(indeMarkMiniArray).Except(new string[] { orgStr }).ToArray<string>();
+            return indifferentMarkList.Concat(openOnlyMarkList).Except(new string[] { orgStr }).ToArray<string>();
         }
 
         /// <summary>
@@ -199,12 +195,12 @@ namespace EPPProLib
                     if (SearchPair != null)
                     {
                         string retStr = targetStr.Substring(1, targetStr.Length - 2);
-                        var centerOfLion = retStr.IndexOf(SearchPair.Substring(SearchPair.Length - 1) + "-" + SearchPair.Substring(0, 1));
+                        var jointIndex = retStr.IndexOf(SearchPair.Substring(SearchPair.Length - 1) + "-" + SearchPair.Substring(0, 1));
                         if (retStr.Length > 4)
                         {
-                            if ((centerOfLion > 0) && (centerOfLion < (retStr.Length - 3)))
+                            if ((jointIndex > 0) && (jointIndex < (retStr.Length - 3)))
                             {
-                                return retStr.Substring(0, centerOfLion) + "-" + retStr.Substring(centerOfLion + 3);
+                                return retStr.Substring(0, jointIndex) + "-" + retStr.Substring(jointIndex + 3);
                             }
                         }
                         return retStr;
@@ -224,7 +220,7 @@ namespace EPPProLib
             var retStr = targetStr;
             if ((targetStr != null) && (targetStr.Length > 1) && (tailTargetArray != null) && (tailTargetArray.Count > 0))
             {
-                var isFindFlag = tailTargetArray.Find(c =>
+                tailTargetArray.Find(c =>
                 {
                     if ((targetStr.Length > c.Length) && (c.Equals(targetStr.Substring(targetStr.Length - c.Length))))
                     {
