@@ -124,20 +124,20 @@ namespace EPPProLib
 
 			NameUnitClass.AllTargetTextDataList = new List<NameUnitClass.TargetTextDataClass>();
 
-			int iii;
-			System.Drawing.Point targetPoint;
-			bool fixedForm;
-			bool backupFlag;
-			string tempID;
+			int formHeight;
+			System.Drawing.Point formPoint;
+			bool externalPriority;
+			bool textDispSelectCheck;
+			string settingFileName;
 			HatchStyleDataClass.getAllValueFromXMLStyleData(
-out iii
-,out targetPoint
+out formHeight
+,out formPoint
 ,out internalPickUpFlag
 ,out externalPickUpFlag
 ,out beforeAfterOrderModeOfPickupNameBool
-,out fixedForm
-,out backupFlag
-,out tempID
+,out externalPriority
+,out textDispSelectCheck
+,out settingFileName
 		);
 			// The flag sets which source is searched first. Duplicates only raise NameCount on the
 			// first entry, so the order decides which path and title a repeated name keeps.
@@ -177,9 +177,9 @@ out iii
 
 			// Line endings are brought to "\r" first so that Word text, which ends paragraphs with
 			// "\r", and environment newlines split the same way.
-			var uuu = TargetInternalText.Replace(System.Environment.NewLine, "\r").Split(new char[] { '\r' }, StringSplitOptions.None);
+			var lines = TargetInternalText.Replace(System.Environment.NewLine, "\r").Split(new char[] { '\r' }, StringSplitOptions.None);
 			
-			foreach (String str in uuu)
+			foreach (String str in lines)
 			{
 				if (str == null)
 				{
@@ -404,10 +404,10 @@ out iii
 			}
 
 			// A mark at index 0 has no words before it that could be a name, so it is dropped.
-			IEnumerable<int> markIndexs2 = markIndexs.Where(mi => mi != 0);
+			IEnumerable<int> markIndexsAfterHead = markIndexs.Where(mi => mi != 0);
 
-			if (markIndexs2 == null ||
-				markIndexs2.Count() < 1)
+			if (markIndexsAfterHead == null ||
+				markIndexsAfterHead.Count() < 1)
 			{
 				return;
 			}
@@ -416,32 +416,32 @@ out iii
 			// conjunction just before it, so the name ends before that group.
 			if (hMarkWork.NumeralState)
 			{
-				markIndexs2 = getHeadIndexOfNumeralMark(targetWordsArray: wholeArray, markIndexs: markIndexs2);
+				markIndexsAfterHead = getHeadIndexOfNumeralMark(targetWordsArray: wholeArray, markIndexs: markIndexsAfterHead);
 			}
 
 			List<Tuple<int, int>> pickUpInformations;
-			new pickUpNameClass(wholeArray, markIndexs2, out pickUpInformations ,this);
+			new pickUpNameClass(wholeArray, markIndexsAfterHead, out pickUpInformations ,this);
 			if (pickUpInformations == null || pickUpInformations.Count < 1)
 			{
 				return;
 			}
 			
-			Boolean aparFlag = false;
+			Boolean lineStoredFlag = false;
 			// Only the first name from a line carries the whole word array. The later ones pass an
 			// empty array, so the line's text is stored once and shared by index.
 			foreach (Tuple<int, int> item in pickUpInformations)
 			{
 				// Item1 and Item2 are inclusive word indexes. Example: (3,5) takes three words.
-				var name1 = wholeArray.Skip(item.Item1).Take(item.Item2 - item.Item1 + 1).ToArray();
-				if (!aparFlag)
+				var name = wholeArray.Skip(item.Item1).Take(item.Item2 - item.Item1 + 1).ToArray();
+				if (!lineStoredFlag)
 				{
-					AddName_AllPath_TitleToLast = Tuple.Create<string[], string, string, string[], int>(name1, fileAllPath, fileTitle, wholeArray, item.Item1);				
+					AddName_AllPath_TitleToLast = Tuple.Create<string[], string, string, string[], int>(name, fileAllPath, fileTitle, wholeArray, item.Item1);				
 				}
 				else
 				{
-					AddName_AllPath_TitleToLast = Tuple.Create<string[], string, string, string[], int>(name1, fileAllPath, fileTitle, new string[0], item.Item1);
+					AddName_AllPath_TitleToLast = Tuple.Create<string[], string, string, string[], int>(name, fileAllPath, fileTitle, new string[0], item.Item1);
 				}
-				aparFlag = true;
+				lineStoredFlag = true;
 			}
 			return;
 		}
@@ -482,12 +482,12 @@ out iii
 
 		private int checkNumeralMark(string[] wordsArray)
 		{
-			Boolean file_page_line_flag = false;
+			Boolean conjunctionFlag = false;
 			if (ConjunctionForMark != null &&
 				ConjunctionForMark.Count > 0 &&
 				ConjunctionForMark.Any(s => s.Equals(wordsArray.Last())))
 			{
-				file_page_line_flag = true;
+				conjunctionFlag = true;
 				wordsArray = wordsArray.Take(wordsArray.Length - 1).ToArray();
 			}
 
@@ -504,7 +504,7 @@ out iii
 			// it.
 			if (i > 0)
 			{
-				if (file_page_line_flag)
+				if (conjunctionFlag)
 				{
 					i++;
 				}
@@ -592,13 +592,13 @@ out iii
 			{
 				return false;
 			}
-			var fachar = str.First();
-			var rachar = str.Last();
+			var firstChar = str.First();
+			var lastChar = str.Last();
 			foreach (var pairStr in IndifferentPair)
 			{
 				if (pairStr.Length >= 2)
 				{
-					if (fachar == pairStr.First() && rachar == pairStr.Last())
+					if (firstChar == pairStr.First() && lastChar == pairStr.Last())
 					{
 						return true;
 					}
@@ -895,17 +895,17 @@ out iii
 		/// </summary>
 		public int repeatedNameCheck(string[] name , Boolean dist)
 		{
-			int rnc = -1;
+			int repeatedIndex = -1;
 			if (name == null ||
 				name.Length < 1)
 			{
-				return rnc;
+				return repeatedIndex;
 			}
 			for (int icount = 0; icount < PartsNameLinkedList.Count; icount++)
 			{
 				// ElementAt walks the linked list for each index, so this lookup is quadratic in
 				// the list length.
-				var n = ((LinkedList<NameUnitClass>)PartsNameLinkedList).ElementAt(icount).NameStr;
+				var n = PartsNameLinkedList.ElementAt(icount).NameStr;
 				if (n == null ||
 					name.Length != n.Length)
 				{
@@ -913,12 +913,12 @@ out iii
 				}
 				if (name.SequenceEqual<string>(n,dist == true ? null : StringComparer.OrdinalIgnoreCase))
 				{
-					rnc = icount;
+					repeatedIndex = icount;
 					break;
 				}
 			}
 
-			return rnc;
+			return repeatedIndex;
 		}
 		public Tuple<string[], string, string, string[], int> AddName_AllPath_TitleToLast
 		{
@@ -937,19 +937,19 @@ out iii
 					return;
 				}
 
-				NameUnitClass thisNUCL;
+				NameUnitClass nameUnit;
 
-				int rnc = repeatedNameCheck(value.Item1, false);
+				int repeatedIndex = repeatedNameCheck(value.Item1, false);
 
-				if (rnc < 0)
+				if (repeatedIndex < 0)
 				{
-					thisNUCL = new NameUnitClass(value.Item1, value.Item2, value.Item3);
-					((LinkedList<NameUnitClass>)PartsNameLinkedList).AddLast(thisNUCL);
+					nameUnit = new NameUnitClass(value.Item1, value.Item2, value.Item3);
+					PartsNameLinkedList.AddLast(nameUnit);
 				}
 				else
 				{
-					thisNUCL = ((LinkedList<NameUnitClass>)PartsNameLinkedList).ElementAt(rnc);
-					thisNUCL.NameCount++;
+					nameUnit = PartsNameLinkedList.ElementAt(repeatedIndex);
+					nameUnit.NameCount++;
 				}
 
 				if (tddForm != null)
@@ -968,17 +968,17 @@ out iii
 						// A first occurrence, or one in a newer text than the last recorded, opens
 						// a new entry. A later name from the same line, passed with an empty
 						// array, adds its word index to that entry.
-						if (thisNUCL.TextIndexAndNameIndexList.Count < 1 ||
-							thisNUCL.TextIndexAndNameIndexList.Last().TextIndexOfTextList < thisIndex - 1)
+						if (nameUnit.TextIndexAndNameIndexList.Count < 1 ||
+							nameUnit.TextIndexAndNameIndexList.Last().TextIndexOfTextList < thisIndex - 1)
 						{
-							thisNUCL.TextIndexAndNameIndexList.Add(new NameUnitClass.TextIndexAndNameIndexClass(thisIndex - 1, value.Item5));
+							nameUnit.TextIndexAndNameIndexList.Add(new NameUnitClass.TextIndexAndNameIndexClass(thisIndex - 1, value.Item5));
 						}
 						else if (value.Item4 == null ||
 							value.Item4.Length < 1)
 						{
-							if (thisNUCL.TextIndexAndNameIndexList.Last().TextIndexOfTextList == thisIndex - 1)
+							if (nameUnit.TextIndexAndNameIndexList.Last().TextIndexOfTextList == thisIndex - 1)
 							{
-								thisNUCL.TextIndexAndNameIndexList.Last().NameIndexGroupOfText.Add(value.Item5);
+								nameUnit.TextIndexAndNameIndexList.Last().NameIndexGroupOfText.Add(value.Item5);
 							}
 
 						}
