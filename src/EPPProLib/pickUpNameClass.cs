@@ -99,10 +99,10 @@ namespace EPPProLib
       // Example: marks at 3 and 7 with the start moved back to 5 give (5, 6).
       List<Tuple<int, int>> NameWordRangeList= new List<Tuple<int, int>>();
 
-      int  LimiterTailIndex, _tailLimiterIndex;
+      int  lowerLimitIndex, searchEndIndex;
       bool forcedPickupCheckFlag = false;
-      int _MarkIndex_BeforeNumeralMark;
-      _MarkIndex_BeforeNumeralMark = LimiterTailIndex = _tailLimiterIndex = -1;
+      int previousMarkIndex;
+      previousMarkIndex = lowerLimitIndex = searchEndIndex = -1;
 
 
       // 検索対象の末尾が人名となることが決定しているもの数値マーク．
@@ -114,22 +114,22 @@ namespace EPPProLib
         // the next mark.
         if (markIndex < 1) //単語の一番始めの単語にはマークが付かないので読み飛ばす
         {
-          _MarkIndex_BeforeNumeralMark = markIndex;
+          previousMarkIndex = markIndex;
           continue;
         }
 
         // The backward search never goes past the word just after the previous mark, so spans for
         // neighbouring marks cannot overlap.
-        LimiterTailIndex = _MarkIndex_BeforeNumeralMark + 1;
-        _tailLimiterIndex = markIndex;
+        lowerLimitIndex = previousMarkIndex + 1;
+        searchEndIndex = markIndex;
 
         //句読点または括弧がある場合，人名検索終端部を移動する
-        if (LimiterTailIndex < _tailLimiterIndex)
+        if (lowerLimitIndex < searchEndIndex)
         {
           // Drops a trailing bracketed comment before the mark, so the name search ends in front
           // of the opening bracket, but never below the lower limit.
-          int un = getPairCharactorWord(wordsArrayForTarget, _tailLimiterIndex);
-          _tailLimiterIndex = Math.Max(_tailLimiterIndex - un, LimiterTailIndex);
+          int bracketWordCount = getPairCharactorWord(wordsArrayForTarget, searchEndIndex);
+          searchEndIndex = Math.Max(searchEndIndex - bracketWordCount, lowerLimitIndex);
 
           while (true)
           {
@@ -143,7 +143,7 @@ namespace EPPProLib
                 break;
               }
 
-              if (LimiterTailIndex >= _tailLimiterIndex)
+              if (lowerLimitIndex >= searchEndIndex)
               {
                 break;
               }
@@ -153,14 +153,14 @@ namespace EPPProLib
               {
                 // A sequence is only taken whole and only if it fits between the limits. Matching
                 // ignores case.
-                if (_tailLimiterIndex - LimiterTailIndex >= forcePickWordArray.Length
+                if (searchEndIndex - lowerLimitIndex >= forcePickWordArray.Length
                   && TailMatchArrayCheck(
-                        wordsArrayForTarget.Take(_tailLimiterIndex).ToArray(),
+                        wordsArrayForTarget.Take(searchEndIndex).ToArray(),
                         forcePickWordArray,
                         forcePickWordArray.Length)
                   )
                 {
-                  _tailLimiterIndex -= forcePickWordArray.Length;
+                  searchEndIndex -= forcePickWordArray.Length;
                   forcedPickupCheckFlag = true;
                   break;
                 }
@@ -169,13 +169,13 @@ namespace EPPProLib
 
 
             // Stops when the forced words have used up all the room back to the previous mark.
-            if (LimiterTailIndex >= _tailLimiterIndex)
+            if (lowerLimitIndex >= searchEndIndex)
             {
               break;
             }
 
             //強制人名含有単語リストがある場合ストップワードチェック抜かし
-            string[] pWordArray = wordsArrayForTarget.Take(_tailLimiterIndex).ToArray();
+            string[] pWordArray = wordsArrayForTarget.Take(searchEndIndex).ToArray();
 
             // The span ends at a stop-word sequence, an empty word, or a word ending in a tail
             // stop string, if any are set. The word that stops the scan stays outside the span.
@@ -190,16 +190,16 @@ namespace EPPProLib
             }
 
             // ひとつずつ検索終端部を移動する．
-            _tailLimiterIndex--;
+            searchEndIndex--;
           }
 
           // No span is added when the scan never moved past the mark.
-          if (_tailLimiterIndex < markIndex)
-            NameWordRangeList.Add(new Tuple<int, int>(_tailLimiterIndex, markIndex - 1));
+          if (searchEndIndex < markIndex)
+            NameWordRangeList.Add(new Tuple<int, int>(searchEndIndex, markIndex - 1));
         }
 
 
-        _MarkIndex_BeforeNumeralMark = markIndex;
+        previousMarkIndex = markIndex;
       }
 
       return NameWordRangeList;
@@ -222,7 +222,7 @@ namespace EPPProLib
         )
       {
         int count = 0;
-        int count2 = 0;
+        int bracketBalance = 0;
 
         //end文字が一致　（比較対象文字がendWord1から算出した{括弧}または(括弧)であること）
         string lastWord = wordsArrayForTarget.Take(endLimitter).Last();
@@ -233,13 +233,13 @@ namespace EPPProLib
         // Picks the first registered pair whose closing character equals the last character of the
         // last word before the mark. The first and last characters of that pair then act as the
         // opening and closing bracket.
-        var firstLastWords = ParentNWC.wordCommentPair.FirstOrDefault(c => c.Substring(c.Length - 1, 1) == lastWord.Substring(lastWord.Length - 1, 1));
+        var bracketPair = ParentNWC.wordCommentPair.FirstOrDefault(c => c.Substring(c.Length - 1, 1) == lastWord.Substring(lastWord.Length - 1, 1));
 
-        if (firstLastWords == null || firstLastWords.Length < 2)
+        if (bracketPair == null || bracketPair.Length < 2)
           return 0;
 
-        var endA = firstLastWords.Substring(0, 1);
-        var endB = firstLastWords.Substring(firstLastWords.Length - 1, 1);
+        var openBracket = bracketPair.Substring(0, 1);
+        var closeBracket = bracketPair.Substring(bracketPair.Length - 1, 1);
 
         // Walks backward keeping a running count of closing minus opening brackets, and returns
         // how many words were walked once they balance. Example: words "A", "(B", "C)" give 2.
@@ -251,9 +251,9 @@ namespace EPPProLib
           if (item == null || item == "")
             continue;
 
-          count2 = count2 + (CountStr(item, endB) - CountStr(item, endA));
+          bracketBalance = bracketBalance + (CountStr(item, closeBracket) - CountStr(item, openBracket));
 
-          if (count2 < 1)
+          if (bracketBalance < 1)
           {
             return count;
           }
