@@ -87,9 +87,9 @@ namespace EPPProLib {
 		/// </summary>
 		[ComVisible( true )]
 		void mutexTimer_Tick( object sender, EventArgs e ) {
-			bool reN;
-			using ( Mutex mutexObj = new Mutex( false, this.mutex_IDName, out reN ) ) {
-				if ( reN == false ) {
+			bool createdNew;
+			using ( Mutex mutexObj = new Mutex( false, this.mutex_IDName, out createdNew ) ) {
+				if ( createdNew == false ) {
 					mutexTimer.Stop();
 					mutexTimer.Enabled = false;
 					Close();
@@ -126,7 +126,7 @@ namespace EPPProLib {
 			hatchControl1.ExternalCheckBoxStackPanel.MouseRightButtonDown += CheckBoxStackPanel_MouseRightButtonDown;
 
 			//文字列表示
-			hatchControl1.Loaded += hatchControl1_Loaded; ;
+			hatchControl1.Loaded += hatchControl1_Loaded;
 
 			// The saved options are applied before changeMoveEventSet attaches the save handlers,
 			// so these initial assignments do not write the XML back.
@@ -153,18 +153,18 @@ namespace EPPProLib {
 		/// Applying it changes DataContext, which triggers a save.
 		/// </summary>
 		private void CheckBoxStackPanel_MouseRightButtonDown( object sender, System.Windows.Input.MouseButtonEventArgs e ) {
-			bool inP;
-			bool exP;
-			HatchStyleDataClass.getBothPriorityValueFromXMLStyleData( out inP, out exP );
-			PrioritySetForm psF = new PrioritySetForm( inP, exP );
-			psF.setPriority = ( inData, exData )
+			bool internalPriority;
+			bool externalPriority;
+			HatchStyleDataClass.getBothPriorityValueFromXMLStyleData( out internalPriority, out externalPriority );
+			PrioritySetForm prioritySetForm = new PrioritySetForm( internalPriority, externalPriority );
+			prioritySetForm.setPriority = ( inData, exData )
 					=> {
 						this.hatchControl1.InternalCheckColorPanel.DataContext = inData;
 						this.hatchControl1.ExternalCheckColorPanel.DataContext = exData;
 					};
 
-			psF.ShowDialog();
-			psF.Dispose();
+			prioritySetForm.ShowDialog();
+			prioritySetForm.Dispose();
 		}
 
 		private void changeMoveEventSet() {
@@ -259,7 +259,7 @@ namespace EPPProLib {
 		private void hatchControl1_Loaded( object sender, System.Windows.RoutedEventArgs e ) {
 			hatchControl1.sizeSetAction = ( double c ) => { hatchControl1.Height = ( int )c; };
 			hatchControl1.sizeGetAction = ()
-				=> { return ( double )hatchControl1.ActualHeight; };
+				=> { return hatchControl1.ActualHeight; };
 			hatchControl1.DataContext = HatchDataBinder;
 
 

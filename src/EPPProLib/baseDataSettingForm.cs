@@ -34,12 +34,12 @@ namespace EPPProLib
 
         private void baseDataSettingForm_Load(object sender, EventArgs e)
         {
-            bool _blnNew;
+            bool createdNew;
             // This is a named mutex that is owned on creation. If it already exists, another
             // settings window holds it, so this form closes at once and only one window stays
             // open.
-            this.objMutex = new System.Threading.Mutex(true, "EbDSF", out _blnNew);
-            if (_blnNew == false)
+            this.objMutex = new System.Threading.Mutex(true, "EbDSF", out createdNew);
+            if (createdNew == false)
             {
                 this.Close();
                 return;
