@@ -199,10 +199,7 @@ namespace EPPProLib
                 // menu only if the root has none, so handlers are never attached twice.
                 if (this.textDataDisp_UserControl1.TextDataTreeView.SelectedItem is TextDataTreeViewItem)
                 {
-                    if (this.textDataDisp_UserControl1.TextDataTreeView.SelectedItem is TextDataTreeViewItem)
-                    {
-                        ((this.textDataDisp_UserControl1.TextDataTreeView.SelectedItem as TextDataTreeViewItem).Parent as TreeViewItem).ContextMenu = null;
-                    }
+                    ((this.textDataDisp_UserControl1.TextDataTreeView.SelectedItem as TextDataTreeViewItem).Parent as TreeViewItem).ContextMenu = null;
                 }
                 else
                 {
@@ -308,54 +305,54 @@ namespace EPPProLib
 
             MenuItem rootContextMenuItem1 = new MenuItem();
             rootContextMenuItem1.Header = "末尾単語：昇順ソート";
-            rootContextMenuItem1.Click += new RoutedEventHandler(Pmi7_Click);
+            rootContextMenuItem1.Click += new RoutedEventHandler(LastWordAscendingSort_Click);
             rootContextMenu.Items.Add(rootContextMenuItem1);
 
             MenuItem rootContextMenuItem2 = new MenuItem();
             rootContextMenuItem2.Header = "末尾単語：降順ソート";
-            rootContextMenuItem2.Click += new RoutedEventHandler(Pmi8_Click);
+            rootContextMenuItem2.Click += new RoutedEventHandler(LastWordDescendingSort_Click);
             rootContextMenu.Items.Add(rootContextMenuItem2);
 
             MenuItem rootContextMenuItem3 = new MenuItem();
             rootContextMenuItem3.Header = "名称：昇順ソート";
-            rootContextMenuItem3.Click += new RoutedEventHandler(Pmi1_Click);
+            rootContextMenuItem3.Click += new RoutedEventHandler(NameAscendingSort_Click);
             rootContextMenu.Items.Add(rootContextMenuItem3);
 
             MenuItem rootContextMenuItem4 = new MenuItem();
             rootContextMenuItem4.Header = "名称：降順ソート";
-            rootContextMenuItem4.Click += new RoutedEventHandler(Pmi2_Click);
+            rootContextMenuItem4.Click += new RoutedEventHandler(NameDescendingSort_Click);
             rootContextMenu.Items.Add(rootContextMenuItem4);
 
             MenuItem rootContextMenuItem5 = new MenuItem();
             rootContextMenuItem5.Header = "名称カウント数：昇順ソート";
-            rootContextMenuItem5.Click += new RoutedEventHandler(Pmi3_Click);
+            rootContextMenuItem5.Click += new RoutedEventHandler(NameCountAscendingSort_Click);
             rootContextMenu.Items.Add(rootContextMenuItem5);
 
             MenuItem rootContextMenuItem6 = new MenuItem();
             rootContextMenuItem6.Header = "名称カウント数：降順ソート";
-            rootContextMenuItem6.Click += new RoutedEventHandler(Pmi4_Click);
+            rootContextMenuItem6.Click += new RoutedEventHandler(NameCountDescendingSort_Click);
             rootContextMenu.Items.Add(rootContextMenuItem6);
 
             MenuItem rootContextMenuItem7 = new MenuItem();
             rootContextMenuItem7.Header = "名称単語数：昇順ソート";
-            rootContextMenuItem7.Click += new RoutedEventHandler(Pmi9_Click);
+            rootContextMenuItem7.Click += new RoutedEventHandler(WordCountAscendingSort_Click);
             rootContextMenu.Items.Add(rootContextMenuItem7);
 
             MenuItem rootContextMenuItem8 = new MenuItem();
             rootContextMenuItem8.Header = "名称単語数：降順ソート";
-            rootContextMenuItem8.Click += new RoutedEventHandler(Pmi10_Click);
+            rootContextMenuItem8.Click += new RoutedEventHandler(WordCountDescendingSort_Click);
             rootContextMenu.Items.Add(rootContextMenuItem8);
 
             rootContextMenu.Items.Add(new Separator());
 
             MenuItem rootContextMenuItem9 = new MenuItem();
             rootContextMenuItem9.Header = "抽出名称：リスト出力";
-            rootContextMenuItem9.Click += new RoutedEventHandler(Pmi5_Click);
+            rootContextMenuItem9.Click += new RoutedEventHandler(NameListOutput_Click);
             rootContextMenu.Items.Add(rootContextMenuItem9);
 
             MenuItem rootContextMenuItem10 = new MenuItem();
             rootContextMenuItem10.Header = "抽出名称＋カウント数：リスト出力";
-            rootContextMenuItem10.Click += new RoutedEventHandler(Pmi6_Click);
+            rootContextMenuItem10.Click += new RoutedEventHandler(NameAndCountListOutput_Click);
             rootContextMenu.Items.Add(rootContextMenuItem10);
 
             return rootContextMenu;
@@ -365,7 +362,7 @@ namespace EPPProLib
         /// Each sort re-orders the current static list and rebuilds the tree from it. OrderBy is
         /// stable, so equal keys keep the order they had before.
         /// </summary>
-        private void Pmi10_Click(object sender, RoutedEventArgs e)
+        private void WordCountDescendingSort_Click(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -382,7 +379,7 @@ namespace EPPProLib
             }
         }
 
-        private void Pmi9_Click(object sender, RoutedEventArgs e)
+        private void WordCountAscendingSort_Click(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -399,7 +396,7 @@ namespace EPPProLib
             }
         }
 
-        private void Pmi8_Click(object sender, RoutedEventArgs e)
+        private void LastWordDescendingSort_Click(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -418,7 +415,7 @@ namespace EPPProLib
             }
         }
 
-        private void Pmi7_Click(object sender, RoutedEventArgs e)
+        private void LastWordAscendingSort_Click(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -439,7 +436,7 @@ namespace EPPProLib
         /// One line per name with words joined by spaces and a tab before the count, so the output
         /// pastes as two columns.
         /// </summary>
-        private void Pmi6_Click(object sender, RoutedEventArgs e)
+        private void NameAndCountListOutput_Click(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -454,7 +451,7 @@ namespace EPPProLib
             { }
         }
 
-        private void Pmi5_Click(object sender, RoutedEventArgs e)
+        private void NameListOutput_Click(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -470,7 +467,7 @@ namespace EPPProLib
             }
         }
 
-        private void Pmi4_Click(object sender, RoutedEventArgs e)
+        private void NameCountDescendingSort_Click(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -486,7 +483,7 @@ namespace EPPProLib
             { }
         }
 
-        private void Pmi3_Click(object sender, RoutedEventArgs e)
+        private void NameCountAscendingSort_Click(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -504,7 +501,7 @@ namespace EPPProLib
             }
         }
 
-        private void Pmi2_Click(object sender, RoutedEventArgs e)
+        private void NameDescendingSort_Click(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -521,7 +518,7 @@ namespace EPPProLib
             }
         }
 
-        private void Pmi1_Click(object sender, RoutedEventArgs e)
+        private void NameAscendingSort_Click(object sender, RoutedEventArgs e)
         {
             try
             {
