@@ -197,7 +197,7 @@ namespace EPPProLib
 
 			// Head titles become XML element names, so they must stay valid XML names; the same
 			// titles are matched on load by setHeadItemUidImageFromXML and setItemFromXML.
-			XElement fndXelm = new XElement("EPuPnProLib".ToString(),
+			XElement fndXelm = new XElement("EPuPnProLib",
 				new XElement(this.markSetTreeView.Name,
                     from pitm in msvList
 					select new XElement(pitm.textOfTextBlock,// headItem名
@@ -392,9 +392,8 @@ namespace EPPProLib
             inputListForm.setInputLine(InputPositionName.文字訂正.ToString(), 1);
 
             TextBox tb = inputListForm.getTextBoxFromStackPanel(inputListForm.inpListCtrl.inputListBox.Items[0] as StackPanel);
-            System.Windows.Controls.TextBox phtb = tb;
-            phtb.TextChanged -= inputListForm.ptxb_TextChanged;
-            phtb.Text = treeViewItemOnContextMenu.textOfTextBlock;
+            tb.TextChanged -= inputListForm.ptxb_TextChanged;
+            tb.Text = treeViewItemOnContextMenu.textOfTextBlock;
         }
         /// <summary>
         /// addPosition is saved here because add_Items, called back later from the form, reads it
@@ -463,8 +462,6 @@ namespace EPPProLib
             
             bool flg = false;//追加処理を実行出来たかどうかのフラグ
 
-            // sub is unused.
-            int sub = 0;
             switch (addPosition)
             {
                 case InputPositionName.末尾に追加:
@@ -611,7 +608,7 @@ namespace EPPProLib
             foreach (string strLine in itemStringList)
             {
                 myTreeviewItem tvi = null;//追加する所 空に
-                myTreeviewItem orgtvItmIndex = null;
+                myTreeviewItem orgtvItem = null;
                 if (orgtvItms == null || orgtvItms.Count < 1 || strCnt >= orgtvItms.Count)
                 {//新しく作る
                     if (strLine != "")
@@ -621,10 +618,10 @@ namespace EPPProLib
                 }
                 else
                 {//書きかえる
-                    orgtvItmIndex = orgtvItms[strCnt];
+                    orgtvItem = orgtvItms[strCnt];
                     if (strLine != "")
                     {
-                        tvi = new myTreeviewItem(strLine, orgtvItmIndex.uidOfImage);
+                        tvi = new myTreeviewItem(strLine, orgtvItem.uidOfImage);
                     }
                     strCnt++;
                 }
@@ -793,7 +790,7 @@ namespace EPPProLib
 
         private void ItemsMoveBackward_Click(object sender, RoutedEventArgs e)
         {
-            moveItemIndex(ref treeViewItemOnContextMenu, System.Convert.ToInt32(1));
+            moveItemIndex(ref treeViewItemOnContextMenu, 1);
         }
 
         private void ItemsMoveToHead_Click(object sender, RoutedEventArgs e)
@@ -801,14 +798,14 @@ namespace EPPProLib
             int itmIndex = this.treeViewItemOnContextMenu.topTreeViewItem.Items.IndexOf(treeViewItemOnContextMenu);
             // The offset is the negated index, which moves the item to position 0; an item already
             // first gives 0, and moveItemIndex returns at once.
-            moveItemIndex(ref treeViewItemOnContextMenu, System.Convert.ToInt32(-itmIndex));
+            moveItemIndex(ref treeViewItemOnContextMenu, -itmIndex);
         }
         private void ItemsMoveToTail_Click(object sender, RoutedEventArgs e)
         {
             int itmIndex = this.treeViewItemOnContextMenu.topTreeViewItem.Items.IndexOf(treeViewItemOnContextMenu);
             // The offset is the distance to the last index. Example: 5 items at index 1 gives
             // offset 3, so the item moves to index 4.
-            moveItemIndex(ref treeViewItemOnContextMenu, System.Convert.ToInt32(treeViewItemOnContextMenu.topTreeViewItem.Items.Count - itmIndex - 1));
+            moveItemIndex(ref treeViewItemOnContextMenu, treeViewItemOnContextMenu.topTreeViewItem.Items.Count - itmIndex - 1);
         }
 
         /// <summary>
