@@ -252,7 +252,7 @@ namespace EPPProLib
         /// List_Add_OneLine and Lines both pass back one string per row; ChangeOneLine passes back
         /// at most the first row. Every mode closes the form after the callback returns.
         /// </summary>
-        private void OkButton_Click(object sender1, System.Windows.RoutedEventArgs e1)
+        private void OkButton_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             switch (inputmode)
             {
@@ -319,10 +319,10 @@ namespace EPPProLib
             {
                 return;
             }
-            var txb19 = getTextBoxFromStackPanel(inpListCtrl.inputListBox.Items[0] as StackPanel);
-            string getStr = txb19.Text;
-            var cbk19 = getCheckBoxFromStackPanel(inpListCtrl.inputListBox.Items[0] as StackPanel);
-            bool chckBool = cbk19.IsChecked.Value;
+            var textBox = getTextBoxFromStackPanel(inpListCtrl.inputListBox.Items[0] as StackPanel);
+            string getStr = textBox.Text;
+            var checkBox = getCheckBoxFromStackPanel(inpListCtrl.inputListBox.Items[0] as StackPanel);
+            bool chckBool = checkBox.IsChecked.Value;
             if (((getStr != null) && (getStr != "")) && (chckBool))
             {
                 List<String> singleStrList = new List<string>();
@@ -344,19 +344,19 @@ namespace EPPProLib
             // One entry per row, in list order. Unchecked rows contribute "" so that positions
             // still match rows. A blank row at the end also yields "", so receivers must skip
             // empty strings as needed.
-            List<string> tvStrList1 = new List<string>();
+            List<string> tvStrList = new List<string>();
             
             //stackpanel
-            foreach (StackPanel itemItem in inpListCtrl.inputListBox.Items)
+            foreach (StackPanel rowStackPanel in inpListCtrl.inputListBox.Items)
             {
                 String str = "";
-                foreach (var item in itemItem.Children)
+                foreach (var item in rowStackPanel.Children)
                 {
                     if (item is System.Windows.Controls.CheckBox)
                     {
                         if ((item as System.Windows.Controls.CheckBox).IsChecked == true)
                         {
-                            foreach (var item1 in itemItem.Children)
+                            foreach (var item1 in rowStackPanel.Children)
                             {
                                 if (item1 is System.Windows.Controls.TextBox)
                                 {
@@ -371,9 +371,9 @@ namespace EPPProLib
                         }
                     }
                 }
-                tvStrList1.Add(str);
+                tvStrList.Add(str);
             }
-            inpStringList(tvStrList1);
+            inpStringList(tvStrList);
         }
 
         /// <summary>
@@ -493,9 +493,8 @@ namespace EPPProLib
                     }
                     ctlTextBox.Focus();
                 }
-                catch (Exception e1)
+                catch (Exception)
                 {
-                    string str = e1.Message;
                 }
                 // SendKeys goes to whichever window has focus. Through the wrapping Up/Down
                 // handler, the pair ends on the row it started from, for any row count.
