@@ -70,11 +70,9 @@ namespace EPPProLib
                 FileNameItem fni = new FileNameItem();
                 // The folder and file name are stored apart; the full path is rebuilt from them
                 // whenever the file is opened.
-                string fniw = ofd.FileName;
-
-                fni.ItemFileName = Path.GetFileName(fniw);
+                fni.ItemFileName = Path.GetFileName(ofd.FileName);
                 fni.ItemTitle = fni.ItemFileName;
-                fni.ItemPath = Path.GetDirectoryName(fniw);
+                fni.ItemPath = Path.GetDirectoryName(ofd.FileName);
                 fni.ItemToolTipText = fni.ItemPath;
                 fni.ItemDirectoryButtonToolTipText = fni.ItemPath;
                 fni.ItemFileButtonToolTipText = fni.ItemFileName;
@@ -374,25 +372,25 @@ namespace EPPProLib
         private double setTextBlockWidth(StackPanel itemStack)
         {
             // 前に置かれるコントロールの幅の合計
-            double tDouble = 0.0;
+            double controlsWidth = 0.0;
 
             foreach (object a in itemStack.Children)
             {
                 if (a is CheckBox)
                 {
-                    tDouble = tDouble + (a as CheckBox).ActualWidth;
+                    controlsWidth = controlsWidth + (a as CheckBox).ActualWidth;
                     continue;
                 }
                 if (a is Button)
                 {
-                    tDouble = tDouble + (a as Button).ActualWidth;
+                    controlsWidth = controlsWidth + (a as Button).ActualWidth;
                 }
             }
 
             // The text block gets whatever the check box and both buttons leave of the panel; for
             // a 292 wide panel with controls of 20, 60 and 80 the text block gets 132. The result
             // can be negative when the panel is narrower than the other controls.
-            return itemStack.ActualWidth - tDouble;
+            return itemStack.ActualWidth - controlsWidth;
         }
 
         // 各ファイル名アイテムのフォルダー表示(xamlから)
@@ -573,7 +571,7 @@ namespace EPPProLib
         {
             // xmlドキュメントを元に要素作成
             XElement tXEle =
-                new XElement((XName)((XNamespace)"EPuPnProLib").ToString(),
+                new XElement("EPuPnProLib",
                     new XElement("ExternalFileList",
                         from a in this.fileNameList.Items.Cast<FileNameItem>().ToList()
                         select new XElement("Item",

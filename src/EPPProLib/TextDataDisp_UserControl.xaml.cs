@@ -19,7 +19,7 @@ using Microsoft.Win32;
 namespace EPPProLib
 {
     /// <summary>
-    /// TexxtData_UserControl.xaml の相互作用ロジック
+    /// TextDataDisp_UserControl.xaml の相互作用ロジック
     /// </summary>
     /// 
 
@@ -160,7 +160,7 @@ namespace EPPProLib
                 return "";
             }
 
-            string registryKey = "";
+            string editorExePath = "";
 
             string subKeyPath2
                 = extension + "\\shell\\open\\command";
@@ -171,25 +171,25 @@ namespace EPPProLib
                 string exePath = (string)subKey2.GetValue(String.Empty);
                 subKey2.Close();
 
-                if (exePath == null) { return registryKey; };
+                if (exePath == null) { return editorExePath; };
                 exePath = exePath.Trim();
-                if (exePath.Length == 0) { return registryKey; };
+                if (exePath.Length == 0) { return editorExePath; };
 
                 // Quoted "C:\X\ed.exe" "%1" gives C:\X\ed.exe, and "" if the closing quote is
                 // missing. Unquoted ed.exe %1 is cut at the first space, giving ed.exe.
                 if (exePath[0] == '"')
                 {
                     int i = exePath.IndexOf('"', 1);
-                    if (i != -1) registryKey = exePath.Substring(1, i - 1);
+                    if (i != -1) editorExePath = exePath.Substring(1, i - 1);
                 }
                 else
                 {
                     int i = exePath.IndexOf(' ');
-                    if (i != -1) registryKey = exePath.Substring(0, i);
-                    else registryKey = exePath;
+                    if (i != -1) editorExePath = exePath.Substring(0, i);
+                    else editorExePath = exePath;
                 }
             }
-            return registryKey;
+            return editorExePath;
         }
 
         #endregion
@@ -259,9 +259,8 @@ namespace EPPProLib
         public void TextDataDispDesignSaveToXML(System.Windows.Point formPosition, int formHeight, int formWidth)
         {
             // XML保存
-            XNamespace ns = "EPuPnProLib";
             // Load ignores the root name and only reads its TextDataDispDesign children.
-            var element = new XElement(ns.ToString()
+            var element = new XElement("EPuPnProLib"
                                         , new XElement("TextDataDispDesign"
                                             , new XElement("FormXPosition", formPosition.X.ToString())
                                             , new XElement("FormYPosition", formPosition.Y.ToString())
