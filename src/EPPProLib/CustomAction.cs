@@ -54,9 +54,9 @@ namespace EPPProLib
             string programFolderPath = @"EPPProLib";
             // The destination is the user's Documents\EPPProLib; the source is the same subfolder
             // under Program Files (x86).
-            string favariteXMLFolderFullPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + @"\" + programFolderPath;
+            string settingXMLFolderFullPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + @"\" + programFolderPath;
 
-            Tuple<string, string>[] copyFileNames2 = new[]{
+            Tuple<string, string>[] copyFileNames = new[]{
                  new Tuple<string,string>(ExternalFileDataClass.ExternalFileListSaveFileName,"外部ファイル設定用です。"),
                  new Tuple<string,string>(HatchStyleDataClass.xmlFileName,"チップ位置設定用です。"),
                  new Tuple<string,string>(PPProDataClass.xmlFileName,"基本データ設定用です。"),
@@ -66,24 +66,24 @@ namespace EPPProLib
 
             try
             {
-                if (!Directory.Exists(favariteXMLFolderFullPath))
+                if (!Directory.Exists(settingXMLFolderFullPath))
                 {
-                    Directory.CreateDirectory(favariteXMLFolderFullPath);
+                    Directory.CreateDirectory(settingXMLFolderFullPath);
                 }
 
                 string originalFolderPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ProgramFilesX86);
 
                 // DefaultDesktopOnly makes the box appear on the active desktop, since the
                 // installer gives it no owner window.
-                MessageBox.Show("必要な設定用ファイルを「" + favariteXMLFolderFullPath + "」に作成します。", "設定ファイル作成", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
+                MessageBox.Show("必要な設定用ファイルを「" + settingXMLFolderFullPath + "」に作成します。", "設定ファイル作成", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
 
-                foreach (Tuple<string, string> eachCopyFileName in copyFileNames2)
+                foreach (Tuple<string, string> eachCopyFileName in copyFileNames)
                 {
                     // Each file has its own try, so one failed copy shows its message and the loop
                     // moves on.
                     try
                     {
-                        if (File.Exists(favariteXMLFolderFullPath + @"\" + eachCopyFileName.Item1))
+                        if (File.Exists(settingXMLFolderFullPath + @"\" + eachCopyFileName.Item1))
                         {
                             // No is the default button, so pressing Enter keeps the existing file.
                             if (System.Windows.Forms.DialogResult.No == System.Windows.Forms.MessageBox.Show(eachCopyFileName.Item1 + "は既に存在します。" + Environment.NewLine+Environment.NewLine+"【"+eachCopyFileName.Item2+"】" + Environment.NewLine +Environment.NewLine+"上書きしますか？", "確認", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question, System.Windows.Forms.MessageBoxDefaultButton.Button2, System.Windows.Forms.MessageBoxOptions.DefaultDesktopOnly))
@@ -93,7 +93,7 @@ namespace EPPProLib
                         }
                         // Overwrite is needed because the target may already exist once the user
                         // has answered Yes.
-                        File.Copy(originalFolderPath + @"\" + programFolderPath + @"\" + eachCopyFileName.Item1, favariteXMLFolderFullPath + @"\" + eachCopyFileName.Item1, true);
+                        File.Copy(originalFolderPath + @"\" + programFolderPath + @"\" + eachCopyFileName.Item1, settingXMLFolderFullPath + @"\" + eachCopyFileName.Item1, true);
                     }
                     catch (Exception e)
                     {

@@ -34,9 +34,9 @@ namespace EPPProLib
             // This is evaluated lazily, so it reflects the list as it is when enumeration happens.
             get
             {
-                foreach (var tmpstring in this._externalFileAllPathList)
+                foreach (var path in this._externalFileAllPathList)
                 {
-                    yield return tmpstring;
+                    yield return path;
                 }
             }
         }
@@ -63,7 +63,7 @@ namespace EPPProLib
                 return -1;
             }
 
-            int preexistentItemCount = 0;
+            int missingItemCount = 0;
             this._externalFileAllPathList.Clear();
             var xdoc = XDocument.Load(fileAllPath);
             foreach (var item in xdoc.Root.Elements())
@@ -85,19 +85,19 @@ namespace EPPProLib
                         {
                             if (!Directory.Exists(thisFileNameItem.ItemPath))
                             {
-                                preexistentItemCount++;
+                                missingItemCount++;
                             }
                             else if (!File.Exists(thisFileNameItem.ItemPath + "\\" + thisFileNameItem.ItemFileName))
                             {
-                                preexistentItemCount++;
+                                missingItemCount++;
                             }
                         }
                     }
                 }
             }
-            if (preexistentItemCount > 0)
+            if (missingItemCount > 0)
             {
-                System.Windows.Forms.MessageBox.Show("使用チェックされた外部ファイル中に、" + Environment.NewLine + "実際には存在しないファイル・ディレクトリが" + Environment.NewLine + preexistentItemCount + "個あります。" + Environment.NewLine + "「外部ファイル設定」の内容を確認してください。", "警告-PPPro");
+                System.Windows.Forms.MessageBox.Show("使用チェックされた外部ファイル中に、" + Environment.NewLine + "実際には存在しないファイル・ディレクトリが" + Environment.NewLine + missingItemCount + "個あります。" + Environment.NewLine + "「外部ファイル設定」の内容を確認してください。", "警告-PPPro");
             }
             return this._externalFileAllPathList.Count;
         }

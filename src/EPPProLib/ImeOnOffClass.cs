@@ -43,8 +43,7 @@ namespace EPPProLib
 
         public static bool setIME(bool mode)
         {
-            IntPtr hWnd = System.IntPtr.Zero;
-            hWnd = GetActiveWindow();
+            IntPtr hWnd = GetActiveWindow();
 
             // With no active window, returns false and leaves the IME as it is.
             if (hWnd == System.IntPtr.Zero)

@@ -98,7 +98,7 @@ namespace EPPProLib
     /// <returns></returns>
     private int getNameListFromTextStr(string markStr, string TextStr)
     {
-      int _lengt=0;
+      int lineCount=0;
       // pattern指定どおりを各行配列に代入する．
       IEnumerable<string>lineString = TextStr.Replace("\r\n", "\n").Replace("\n\r", "\n").Split('\n');
 
@@ -110,40 +110,40 @@ namespace EPPProLib
       {
         getNameListFromLineStr(markStr, item, ref nameList);
 
-        _lengt++;
+        lineCount++;
       }
 
       // The inner text always adds exactly one list, even if it is empty.
       ListOfNameListSetter = nameList;
 
-      return _lengt;
+      return lineCount;
     }
 
     private int getNameListFromFileList(string markStr, IEnumerable<string> FileList)
     {
-      int _lengt = 0;
+      int lineCount = 0;
 
       // pattern指定どおりを各行配列に代入する．
 
-      foreach (string Path in FileList)
+      foreach (string filePath in FileList)
       {
         //ファイルの存在チェック
         List<string> nameList = new List<string>();
-        if (File.Exists(Path))
+        if (File.Exists(filePath))
         {
           // External files are read as Shift_JIS.
           Encoding enc = Encoding.GetEncoding("shift_jis");
-          IEnumerable<string> sr_Item = File.ReadAllLines(Path, enc);
+          IEnumerable<string> lines = File.ReadAllLines(filePath, enc);
 
-          if (sr_Item.Count() > 0)
+          if (lines.Count() > 0)
           {
-          	MessageBox.Show("外部－最初の行：" + sr_Item.First());
-            MessageBox.Show("外部－最後の行：" + sr_Item.Last());
-          	foreach (string item in sr_Item)
+          	MessageBox.Show("外部－最初の行：" + lines.First());
+            MessageBox.Show("外部－最後の行：" + lines.Last());
+          	foreach (string item in lines)
             {
               getNameListFromLineStr(markStr, item, ref nameList);
 
-              _lengt++;
+              lineCount++;
             }
 
             //マーク情報投入
@@ -154,7 +154,7 @@ namespace EPPProLib
       }
 
       // Returns the number of lines read across all files, not the number of names.
-      return _lengt;
+      return lineCount;
 
     }
 

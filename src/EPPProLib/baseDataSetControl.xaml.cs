@@ -59,7 +59,6 @@ namespace EPPProLib {
 
             // The list must exist before bitmapTagPairGroupMaking adds the pairs to it.
             bitmapTagPairGroupList = new List<Tuple<Tuple<string, System.Drawing.Bitmap>, Tuple<string, System.Drawing.Bitmap>>>();
-            bitmapTagPairGroupList.Clear();
             bitmapTagPairGroupMaking();
 
             // The menus are built before any right-click can hand them out.
@@ -251,15 +250,15 @@ namespace EPPProLib {
             newImg.Width = 20;
 
             //UidによってBitmapを切替
-            BitmapImage bmplmg = new BitmapImage();
-            bmplmg.BeginInit();
+            BitmapImage bmpImage = new BitmapImage();
+            bmpImage.BeginInit();
             var reversedPair = this.getReversedPair(img.Uid);
             // The bitmap is encoded as BMP into memory. The position is reset to 0 so BitmapImage
             // reads the stream from its start.
             var bmStream = new System.IO.MemoryStream();
             reversedPair.Item2.Save(bmStream, System.Drawing.Imaging.ImageFormat.Bmp);
             bmStream.Position = 0;
-            bmplmg.StreamSource = bmStream;
+            bmpImage.StreamSource = bmStream;
             newImg.Uid = reversedPair.Item1;
 
             // Only these two Uids count as "on"; every other Uid marks the panel flag_OFF.
@@ -274,9 +273,9 @@ namespace EPPProLib {
 
             // DecodePixelWidth must be set before EndInit, which is where BitmapImage applies its
             // init settings.
-            bmplmg.DecodePixelWidth = 20;
-            bmplmg.EndInit();
-            newImg.Source = bmplmg;
+            bmpImage.DecodePixelWidth = 20;
+            bmpImage.EndInit();
+            newImg.Source = bmpImage;
             newImg.MouseUp += new MouseButtonEventHandler(flagImage_MouseLeftButtonUp);
             // Inserting at index 0 keeps the flag in front of the TextBlock.
             pnl.Children.Insert(0, newImg);
