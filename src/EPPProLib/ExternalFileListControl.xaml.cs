@@ -168,7 +168,7 @@ namespace EPPProLib
                             // interface, so every file other than .txt is opened in Word; a
                             // failure while starting Word or opening the document is shown in a
                             // message.
-                            Microsoft.Office.Interop.Word.Application wapp = (Microsoft.Office.Interop.Word.Application)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("000209FF-0000-0000-C000-000000000046")));
+                            Microsoft.Office.Interop.Word.Application wapp = (Microsoft.Office.Interop.Word.Application)Activator.CreateInstance(Marshal.GetTypeFromCLSID(typeof(Microsoft.Office.Interop.Word.ApplicationClass).GUID));
                             wapp.Visible = true;
 
                             Microsoft.Office.Interop.Word.Documents documents = wapp.Documents;
