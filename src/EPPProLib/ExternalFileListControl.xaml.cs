@@ -787,25 +787,25 @@ namespace EPPProLib
                 return;
             }
 
-            bool b = false;
+            bool wasSelected = false;
             // 移動させる選択しがフォーカスされているかどうか
             if (this.fileNameList.SelectedIndex == this.contextMenuIndex)
-                b = true;
+                wasSelected = true;
 
             // ListBoxItem の StackPanel の順番を記録する
-            string[] s = this.getNameStringArrayOnStackPanel(this.contextMenuStackPanel);
+            string[] panelOrder = this.getNameStringArrayOnStackPanel(this.contextMenuStackPanel);
 
             // ListBox のアイテムの位置を変える
             // ListBoxItem をオブジェクトに保存する
-            object o = this.fileNameList.Items[this.contextMenuIndex];
+            object movedItem = this.fileNameList.Items[this.contextMenuIndex];
 
             // 移動させたいアイテムをListBoxから削除
             this.fileNameList.Items.RemoveAt(this.contextMenuIndex);
             // 任意の場所にアイテムを挿入
-            this.fileNameList.Items.Insert(this.contextMenuIndex - 1, o);
+            this.fileNameList.Items.Insert(this.contextMenuIndex - 1, movedItem);
 
             // 選択状態の色表示を同期させる
-            if (b)
+            if (wasSelected)
             {
                 this.fileNameList.SelectedIndex = this.contextMenuIndex - 1;
                 this.oneItemTextBlockColorChange(this.fileNameList.SelectedItem);
@@ -814,7 +814,7 @@ namespace EPPProLib
             // ListBoxItem の StackPanel の順番を戻す
             StackPanel tStackPanel = 
                 this.getStackPanelFromItemObjectOfListBox(this.fileNameList.Items[this.contextMenuIndex - 1]);
-            this.changeOrderOnStackPanel(tStackPanel, s);
+            this.changeOrderOnStackPanel(tStackPanel, panelOrder);
             this.StackPanelWidthSetOnListBox(this.fileNameList.Items[this.contextMenuIndex - 1]);
         }
 
@@ -829,25 +829,25 @@ namespace EPPProLib
                 return;
             }
 
-            bool b = false;
+            bool wasSelected = false;
             // 移動させる選択しがフォーカスされているかどうか
             if (this.fileNameList.SelectedIndex == this.contextMenuIndex)
-                b = true;
+                wasSelected = true;
 
             // ListBoxItem の StackPanel の順番を記録する
-            string[] s = this.getNameStringArrayOnStackPanel(this.contextMenuStackPanel);
+            string[] panelOrder = this.getNameStringArrayOnStackPanel(this.contextMenuStackPanel);
 
             // ListBox のアイテムの位置を変える
             // ListBoxItem をオブジェクトに保存する
-            object o = this.fileNameList.Items[this.contextMenuIndex];
+            object movedItem = this.fileNameList.Items[this.contextMenuIndex];
 
             // 移動させたいアイテムをListBoxから削除
             this.fileNameList.Items.RemoveAt(this.contextMenuIndex);
             // 任意の場所にアイテムを挿入
-            this.fileNameList.Items.Insert(this.contextMenuIndex + 1, o);
+            this.fileNameList.Items.Insert(this.contextMenuIndex + 1, movedItem);
 
             // 選択状態の色表示を同期させる
-            if (b)
+            if (wasSelected)
             {
                 this.fileNameList.SelectedIndex = this.contextMenuIndex + 1;
                 this.oneItemTextBlockColorChange(this.fileNameList.SelectedItem);
@@ -857,7 +857,7 @@ namespace EPPProLib
             // ListBoxItem の StackPanel の順番を戻す
             StackPanel tStackPanel =
                 this.getStackPanelFromItemObjectOfListBox(this.fileNameList.Items[this.contextMenuIndex + 1]);
-            this.changeOrderOnStackPanel(tStackPanel, s);
+            this.changeOrderOnStackPanel(tStackPanel, panelOrder);
             this.StackPanelWidthSetOnListBox(this.fileNameList.Items[this.contextMenuIndex + 1]);
         }
 

@@ -143,7 +143,7 @@ namespace EPPProLib
         {
             // Reads the .txt default value, then that type's shell\open\command. Returns "" when
             // either is missing or empty.
-            string extension = "";
+            string txtFileType = "";
             string subKeyPath = ".txt";
 
             RegistryKey subKey1
@@ -152,10 +152,10 @@ namespace EPPProLib
             {
                 string fileType = (string)subKey1.GetValue(System.String.Empty);
                 subKey1.Close();
-                extension = fileType;
+                txtFileType = fileType;
             }
 
-            if (extension == null || extension == "")
+            if (txtFileType == null || txtFileType == "")
             {
                 return "";
             }
@@ -163,7 +163,7 @@ namespace EPPProLib
             string editorExePath = "";
 
             string subKeyPath2
-                = extension + "\\shell\\open\\command";
+                = txtFileType + "\\shell\\open\\command";
             RegistryKey subKey2
                 = Registry.ClassesRoot.OpenSubKey(subKeyPath2);
             if (subKey2 != null)
